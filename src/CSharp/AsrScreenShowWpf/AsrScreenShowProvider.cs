@@ -78,7 +78,7 @@ namespace AsrScreenShowWpf
 
         public void SetShowContent(Channel channel, Sentence sentence)
         {
-            if (control.IsOpen == true)
+            if (control != null && control.IsOpen == true)
             {
                 if (channel != null)
                 {

@@ -146,7 +146,7 @@ namespace AsrScreenShowWpf.Window
                     currentSubStringIndex += subLength;
                     AddNewRunBeforeChangingRun(sub);
                 }
-                string subMax = text.Substring(currentSubStringIndex);
+                string subMax = text.Substring(Math.Min(currentSubStringIndex, textLen));
                 Changing.Text = subMax + tail;
 
                 if (!MainParagraph.Inlines.Contains(Changing))
@@ -211,11 +211,11 @@ namespace AsrScreenShowWpf.Window
                 {
                     if (MainParagraph.Inlines.Count > 1)
                     {
-                        string text = (MainParagraph.Inlines.ElementAt(MainParagraph.Inlines.Count - 2) as Run).Text;
+                        string text = string.Concat(MainParagraph.Inlines.Reverse().Skip(1).TakeWhile(a => !(a is LineBreak)).Reverse().Select(a => (a as Run).Text));
                         MainParagraph.Inlines.Clear();
                         if (!string.IsNullOrWhiteSpace(text))
                         {
-                            AddNewRunBeforeChangingRun(previewName + "：" + text);
+                            AddNewRunBeforeChangingRun(text);
                         }
 
                     }
