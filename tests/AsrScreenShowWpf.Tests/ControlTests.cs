@@ -87,7 +87,7 @@ namespace AsrScreenShowWpf.Tests
         {
             Control control = Connected();
             ManualResetEventSlim pageDown = new ManualResetEventSlim();
-            control.PangeDown += (sender, e) => pageDown.Set();
+            control.PageDown += (sender, e) => pageDown.Set();
             for (int i = 0; i < 4; i++)
             {
                 control.SendShowContent(new Channel("1", "张三"), new Sentence(i.ToString(), "第" + i + "句", true, true));

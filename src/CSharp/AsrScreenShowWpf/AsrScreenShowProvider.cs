@@ -110,7 +110,7 @@ namespace AsrScreenShowWpf
             control = new Control(wsUrl);
             control.ConnectStatusChange += control_ConnectStausChange;
             control.Connect();
-            control.PangeDown += control_PangeDown;
+            control.PageDown += control_PageDown;
         }
 
         void control_ConnectStausChange(object sender, EventArgs e)
@@ -121,7 +121,7 @@ namespace AsrScreenShowWpf
             }
         }
 
-        void control_PangeDown(object sender, EventArgs e)
+        void control_PageDown(object sender, EventArgs e)
         {
             if (mainWindow != null)
             {

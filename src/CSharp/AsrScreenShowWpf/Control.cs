@@ -10,7 +10,7 @@ namespace AsrScreenShowWpf
     public class Control
     {
         private WebSocketSharp.WebSocket ws;
-        public event EventHandler PangeDown;
+        public event EventHandler PageDown;
         public event EventHandler ConnectStatusChange;
 
         private volatile bool isOpen;
@@ -49,9 +49,9 @@ namespace AsrScreenShowWpf
             string code = jObject["code"].ToString();
             if (((int)ReplyCode.PageDown).ToString() == code)
             {
-                if (PangeDown != null)
+                if (PageDown != null)
                 {
-                    PangeDown(this, new EventArgs());
+                    PageDown(this, new EventArgs());
                 }
             }
 
