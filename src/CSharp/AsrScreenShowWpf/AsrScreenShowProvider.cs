@@ -108,12 +108,12 @@ namespace AsrScreenShowWpf
                 mainWindow.ClearText();
             }
             control = new Control(wsUrl);
-            control.ConnectStatusChange += control_ConnectStausChange;
+            control.ConnectStatusChange += control_ConnectStatusChange;
             control.Connect();
             control.PageDown += control_PageDown;
         }
 
-        void control_ConnectStausChange(object sender, EventArgs e)
+        void control_ConnectStatusChange(object sender, EventArgs e)
         {
             if (mainWindow != null)
             {
